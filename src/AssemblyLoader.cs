@@ -445,8 +445,10 @@ namespace torneTec.HostCoreServer
         /// <returns>List of Instances of given Attribute class.</returns>
         public static ICollection ShowAllInstalledAttributesNonGeneric(string attribute, string filter)
         {
-            // List<T> also implements the non-generic ICollection, so this cast always succeeds.
-            return (ICollection)ShowAllInstalledAttributes<Attribute>(filter);
+            // The named attribute class takes the place of T; a name that no catalog class has
+            // keeps Attribute. List<T> also implements the non-generic ICollection.
+            Type attributeType = GetType(attribute, null) ?? typeof(Attribute);
+            return (ICollection)typeof(AssemblyLoader).GetMethod("ShowAllInstalledAttributes", new Type[] { typeof(string) }).MakeGenericMethod(attributeType).Invoke(null, new object[] { filter });
         }
 
         // Fills the attribute's writable string properties Version and Name from the assembly's
