@@ -61,17 +61,13 @@ namespace torneTec.Common.AssemblyLoader
             }
 
             Dictionary<Type, int> indexes = new Dictionary<Type, int>();
-            Dictionary<string, string> firstAssembly = new Dictionary<string, string>();
+            // Full names are unique within one assembly, so a name seen twice comes from two assemblies.
+            HashSet<string> seen = new HashSet<string>();
             HashSet<string> multiple = new HashSet<string>();
             for (int i = 0; i < list.Count; i++)
             {
                 indexes[list[i].Type] = i;
-                string assembly;
-                if (!firstAssembly.TryGetValue(list[i].TypeName, out assembly))
-                {
-                    firstAssembly.Add(list[i].TypeName, list[i].AssemblyName);
-                }
-                else if (assembly != list[i].AssemblyName)
+                if (!seen.Add(list[i].TypeName))
                 {
                     multiple.Add(list[i].TypeName);
                 }
