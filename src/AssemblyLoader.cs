@@ -445,9 +445,19 @@ namespace torneTec.HostCoreServer
         /// <returns>List of Instances of given Attribute class.</returns>
         public static ICollection ShowAllInstalledAttributesNonGeneric(string attribute, string filter)
         {
-            // The named attribute class takes the place of T; a name that no catalog class has
-            // keeps Attribute. List<T> also implements the non-generic ICollection.
-            Type attributeType = GetType(attribute, null) ?? typeof(Attribute);
+            // The named attribute class takes the place of T. It is found among the attributes that
+            // the catalog classes carry, so it may be defined outside the catalog's assemblies; a
+            // name that no catalog class carries keeps Attribute. List<T> also implements the
+            // non-generic ICollection.
+            Type attributeType = typeof(Attribute);
+            foreach (Attribute installed in Cmn.AttributeInfo.GetAttributes<Attribute>())
+            {
+                if (installed.GetType().FullName == attribute)
+                {
+                    attributeType = installed.GetType();
+                }
+            }
+
             return (ICollection)typeof(AssemblyLoader).GetMethod("ShowAllInstalledAttributes", new Type[] { typeof(string) }).MakeGenericMethod(attributeType).Invoke(null, new object[] { filter });
         }
 

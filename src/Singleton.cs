@@ -43,31 +43,34 @@ namespace torneTec.HostCoreServer
 
         private static T CreateSingleton<T>(TypeInfo type) where T : class
         {
-            // The cache is checked first, so the factory member or constructor runs at most once
-            // per cached type in the process.
-            T result = GetCachedSingleton<T>(type.Type);
-            if (result != null)
-            { 
-                return result; 
-            }
-
-            // A public static member marked FactoryMethod takes precedence over the parameterless
-            // constructor.
-            if (HasFactoryMethod(type.Type))
+            // The cache is checked first, under a lock, so the factory member or constructor runs
+            // at most once per cached type in the process, even when threads ask at the same time.
+            lock (loadedSingletons)
             {
-                result = (T)Util.GetResultFromMember(type.Type, typeof(FactoryMethodAttribute));
-            }
-            else if (Util.HasDefaultConstructor(type.Type))
-            {
-                // When there is neither a factory nor a parameterless constructor, result stays
-                // null and nothing is cached. The casts above throw InvalidCastException if the
-                // object is not a T.
-                result = (T)Util.GetSingletonWithConstructor(type.Type);
-            }
+                T result = GetCachedSingleton<T>(type.Type);
+                if (result != null)
+                { 
+                    return result; 
+                }
 
-            CacheSingleton(result);
+                // A public static member marked FactoryMethod takes precedence over the parameterless
+                // constructor.
+                if (HasFactoryMethod(type.Type))
+                {
+                    result = (T)Util.GetResultFromMember(type.Type, typeof(FactoryMethodAttribute));
+                }
+                else if (Util.HasDefaultConstructor(type.Type))
+                {
+                    // When there is neither a factory nor a parameterless constructor, result stays
+                    // null and nothing is cached. The casts above throw InvalidCastException if the
+                    // object is not a T.
+                    result = (T)Util.GetSingletonWithConstructor(type.Type);
+                }
 
-            return result;
+                CacheSingleton(type.Type, result);
+
+                return result;
+            }
         }
 
         private static T GetCachedSingleton<T>(Type type) where T : class
@@ -80,13 +83,14 @@ namespace torneTec.HostCoreServer
             return null;
         }
 
-        private static void CacheSingleton(object result)
+        private static void CacheSingleton(Type type, object result)
         {
-            // Keyed by the runtime type of the created object. Null results are skipped and an
-            // existing entry is never replaced.
-            if (result != null && !loadedSingletons.ContainsKey(result.GetType()))
+            // Keyed by the attributed type that GetCachedSingleton looks up, even when a factory
+            // member returns a derived object. Null results are skipped and an existing entry is
+            // never replaced.
+            if (result != null && !loadedSingletons.ContainsKey(type))
             {
-                loadedSingletons.Add(result.GetType(), result);
+                loadedSingletons.Add(type, result);
             }
         }
 

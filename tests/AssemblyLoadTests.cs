@@ -23,6 +23,9 @@ namespace torneTec.HostCoreServer.Tests
         public void MissingOrMistypedRequiredParameterSetsNothing()
         {
             Task task = new Task();
+            Assert.False(PropertySetter.Set(task, ParameterCreator.Create.Finish));
+            Assert.False(PropertySetter.Set(task, null));
+            Assert.True(PropertySetter.Set(new Alpha(), null));
             Assert.False(PropertySetter.Set(task, ParameterCreator.Create.Add("count", 3).Finish));
             Assert.False(PropertySetter.Set(task, ParameterCreator.Create.Add("name", 5).Add("count", 3).Finish));
             Assert.Equal(0, task.Count);

@@ -123,6 +123,9 @@ namespace torneTec.HostCoreServer.Tests
             ICollection singletons = AssemblyLoader.ShowAllInstalledAttributesNonGeneric(typeof(SingletonAttribute).FullName, AssemblyLoader.DefaultFilter);
             Assert.Equal(AttributeInfo.GetAttributes<SingletonAttribute>().Count, singletons.Count);
             Assert.All(singletons.Cast<object>(), attribute => Assert.IsType<SingletonAttribute>(attribute));
+
+            // DescriptionAttribute is defined outside the catalog's assemblies.
+            Assert.IsType<DescriptionAttribute>(Assert.Single(AssemblyLoader.ShowAllInstalledAttributesNonGeneric(typeof(DescriptionAttribute).FullName).Cast<object>()));
         }
 
         [Fact]

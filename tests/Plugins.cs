@@ -103,7 +103,12 @@ namespace torneTec.HostCoreServer.Tests
         [FactoryMethod]
         public static Made Instance
         {
-            get { return new Made(); }
+            // A derived object, which is cached under Made all the same.
+            get { return new Remade(); }
+        }
+
+        private class Remade : Made
+        {
         }
     }
 

@@ -19,11 +19,11 @@ namespace torneTec.HostCoreServer.AssemblyLoad
         /// <returns>Returns true, if all required parameters are available, false if not.</returns>
         public static bool Set(object init, IDictionary<string, object> parameters)
         {
-            // With no parameters this returns true even if the object has required parameter
-            // properties.
+            // With no parameters there is nothing to set, but required parameter properties are
+            // still missing.
             if (parameters == null || parameters.Count == 0)
             {
-                return true;
+                return GetSetters(init).AllRequiredParametersAvailable(new Dictionary<string, object>());
             }
 
             // init must not be null.
