@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using Used = System.Runtime.Serialization;
+using System.Runtime.Serialization;
 
 namespace torneTec.HostCoreServer.AssemblyLoad
 {    
@@ -21,7 +21,7 @@ namespace torneTec.HostCoreServer.AssemblyLoad
             // Allocates the object without running any constructor, then runs the parameterless
             // constructor on that same instance. This lets types with private or protected
             // constructors be created.
-            object obj = Used.FormatterServices.GetSafeUninitializedObject(type);
+            object obj = FormatterServices.GetSafeUninitializedObject(type);
             ctor.Invoke(obj, null);
             return obj;
         }        
