@@ -64,7 +64,7 @@ namespace torneTec.HostCoreServer
     }
     
     /// <summary>
-    /// AssemblyLoaderEx implements the dynamic assembly loader for COM.
+    /// ComAssemblyLoader implements the dynamic assembly loader for COM.
     /// </summary>
     [Guid("616A75C6-6173-4a87-948B-EF1EE007B3C0")]
     [ClassInterface(ClassInterfaceType.None)]
