@@ -48,7 +48,6 @@ namespace torneTec.HostCoreServer.AssemblyLoad
             /// <returns>An instance of the same type with an extended dictionary.</returns>
             [SuppressMessage("Microsoft.Design", "CA1023:IndexerMethodsShouldNotBeUsed", Justification = "Reviewed. Suppression is OK here.")]
             [DebuggerStepThrough]
-            [SuppressMessage("Microsoft.Design", "CA1023:IndexerMethodsShouldNotBeUsed", Justification = "Reviewed. Suppression is OK here.")]
             [SuppressMessage("Microsoft.Usage", "CA1806:DoNotIgnoreMethodResults", MessageId = "Microsoft.Usage/CA1806:DoNotIgnoreMethodResults", Justification = "Reviewed. Suppression is OK here.")]
             public Parameters Add(string name, object value)
             {
